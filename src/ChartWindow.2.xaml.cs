@@ -6,18 +6,6 @@ namespace Emeryt
 {
     public partial class ChartWindow : Window
     {
-        private ChartData PKBData;
-        private ChartData ZUSData;
-        private ChartData ReplacementData;
-
-        public ChartWindow(ChartData PKBData, ChartData ZUSData, ChartData ReplacementData)
-        {
-            InitializeComponent();
-            this.PKBData = PKBData;
-            this.ZUSData = ZUSData;
-            this.ReplacementData = ReplacementData;
-        }
-
         private void LoadPKBData()
         {
             // Variant 3 spans the three reform series; variant 4, used for ZUS, also adds
@@ -135,39 +123,6 @@ namespace Emeryt
             for (int i = 0; i < data.getSize(); ++i)
                 values[i] = new KeyValuePair<int, double>(data.getYearsValue(i), data.getReform1999Value(i));
             return values;
-        }
-
-        private KeyValuePair<int, double>[] CreateKeyValuePairReform2011(ChartData data)
-        {
-            KeyValuePair<int, double>[] values = new KeyValuePair<int, double>[data.getSize()];
-            for (int i = 0; i < data.getSize(); ++i)
-                values[i] = new KeyValuePair<int, double>(data.getYearsValue(i), data.getReform2011Value(i));
-            return values;
-        }
-
-        private KeyValuePair<int, double>[] CreateKeyValuePairReform2013(ChartData data)
-        {
-            KeyValuePair<int, double>[] values = new KeyValuePair<int, double>[data.getSize()];
-            for (int i = 0; i < data.getSize(); ++i)
-                values[i] = new KeyValuePair<int, double>(data.getYearsValue(i), data.getReform2013Value(i));
-            return values;
-        }
-
-        /// <summary>
-        /// One catch covers all three charts; a failure stops any later chart from being filled.
-        /// </summary>
-        private void Window_Loaded(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                LoadPKBData();
-                LoadZUSData();
-                LoadReplacementData();
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
-            }
         }
 
         /// <summary>
