@@ -56,17 +56,18 @@ namespace emerytf
                 for (int i = 0; i < workers.Length; ++i)
                 {
                     int year = 2010 + 5 * i;
+                    double paid = pensioners[i] / workers[i] * paidPension;
                     double[] pkbRow = new double[3], zusRow = new double[3], replacementRow = new double[3];
                     for (int r = 0; r < 3; ++r)
                     {
                         double share = year < switchYears[r] ? ofe[0] : ofe[r];
-                        zusRow[r] = contribution - share - pensioners[i] / workers[i] * paidPension;
+                        zusRow[r] = contribution - share - paid;
                         capital[r] = capital[r] * Math.Pow(growth, 5) + 5 * share + 5 * closure * Math.Min(zusRow[r], 0);
                         pkbRow[r] = Math.Pow(1 + Math.Max(capital[r], 0), capitalShare);
                         replacementRow[r] = (contribution - share + share * Math.Pow(growth, jbar[0] / 2)) * jbar[0] / jbar[1];
                     }
                     pkb.Add(row(year, pkbRow));
-                    zus.Add(row(year, new[] { contribution - pensioners[i] / workers[i] * paidPension, zusRow[0], zusRow[1], zusRow[2] }));
+                    zus.Add(row(year, new[] { contribution - paid, zusRow[0], zusRow[1], zusRow[2] }));
                     replacement.Add(row(year, replacementRow));
                 }
                 pkb.AddRange(zus);
