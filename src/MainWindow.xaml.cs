@@ -76,6 +76,8 @@ namespace Emeryt
                 psi.UseShellExecute = false;
                 psi.RedirectStandardInput = true;
                 psi.RedirectStandardOutput = true;
+                if (proc != null)
+                    proc.Dispose();
                 proc = new Process();
                 proc.StartInfo = psi;
 
@@ -95,6 +97,7 @@ namespace Emeryt
             catch (System.Exception e1)
             {
                 MessageBox.Show(e1.Message, "Wystąpił błąd", MessageBoxButton.OK, MessageBoxImage.Hand);
+                proc = null;
             }
         }
 
@@ -111,7 +114,7 @@ namespace Emeryt
             }));
             // Only a zero exit code leads to charting, and the loop waits up to 10 seconds for
             // results.csv to appear.
-            if (proc.ExitCode == 0)
+            if (proc != null && proc.ExitCode == 0)
             {
                 int i;
                 for (i = 0; i < 10; ++i)
@@ -176,9 +179,9 @@ namespace Emeryt
             for (int i = 0; i < lines.Length; ++i)
             {
                 string line = lines[i];
-                // Dots become commas so double.Parse reads decimals under a culture with a comma
-                // separator.
-                line = line.Replace('.', ',');
+                // Dots become the culture's decimal separator so double.Parse reads decimals under
+                // any culture.
+                line = line.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
                 if (line.Contains("PKB wzgl"))
                 {
                     ++i;
