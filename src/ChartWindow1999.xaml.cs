@@ -42,8 +42,8 @@ namespace Emeryt
             (PKBChart.Axes[0] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Maximum = maximum + step;
             (PKBChart.Axes[0] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Minimum = minimum - step;
 
-            (PKBChart.Axes[1] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Maximum = (double)PKBData.getYearsValue(PKBData.getSize() - 1);
-            (PKBChart.Axes[1] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Minimum = (double)PKBData.getYearsValue(0);
+            (PKBChart.Axes[1] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Maximum = PKBData.getYearsValue(PKBData.getSize() - 1);
+            (PKBChart.Axes[1] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Minimum = PKBData.getYearsValue(0);
 
             // Series[0] is the single Reform 1999 line declared in the XAML; the cast needs it to
             // stay a LineSeries.
@@ -65,8 +65,8 @@ namespace Emeryt
             (ZUSChart.Axes[0] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Maximum = maximum + step;
             (ZUSChart.Axes[0] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Minimum = minimum - step;
 
-            (ZUSChart.Axes[1] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Maximum = (double)ZUSData.getYearsValue(ZUSData.getSize() - 1);
-            (ZUSChart.Axes[1] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Minimum = (double)ZUSData.getYearsValue(0);
+            (ZUSChart.Axes[1] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Maximum = ZUSData.getYearsValue(ZUSData.getSize() - 1);
+            (ZUSChart.Axes[1] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Minimum = ZUSData.getYearsValue(0);
 
             var Reform1999 = ZUSChart.Series[0] as System.Windows.Controls.DataVisualization.Charting.LineSeries;
             Reform1999.ItemsSource = CreateKeyValuePairReform1999(ZUSData);
@@ -91,8 +91,8 @@ namespace Emeryt
             (ReplacementChart.Axes[0] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Maximum = maximum + step;
             (ReplacementChart.Axes[0] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Minimum = minimum - step;
 
-            (ReplacementChart.Axes[1] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Maximum = (double)ReplacementData.getYearsValue(ReplacementData.getSize() - 1);
-            (ReplacementChart.Axes[1] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Minimum = (double)ReplacementData.getYearsValue(0);
+            (ReplacementChart.Axes[1] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Maximum = ReplacementData.getYearsValue(ReplacementData.getSize() - 1);
+            (ReplacementChart.Axes[1] as System.Windows.Controls.DataVisualization.Charting.LinearAxis).Minimum = ReplacementData.getYearsValue(0);
 
             var Reform1999 = ReplacementChart.Series[0] as System.Windows.Controls.DataVisualization.Charting.LineSeries;
             Reform1999.ItemsSource = CreateKeyValuePairReform1999(ReplacementData);
